@@ -2483,6 +2483,8 @@ public class CardGroupManager : MonoBehaviour
         TingCount = 0;
         HuanSanZhangList.Clear();
         PengList.Clear();
+        myfangpaoScore = 0;
+        Exchange3CardData = new byte[3];
     }
     #endregion
 

@@ -139,9 +139,7 @@ public class Operate : MonoBehaviour
         {
             SendUtils.SendOpreate(8, xueliuManager.Instance.m_ActionMask);
         }
-        // Unlike GangEvent, this is not an else-if: if both managers exist, the action is sent
-        // twice.
-        if (xueliuMatchManager.Instance != null)
+        else if (xueliuMatchManager.Instance != null)
         {
             SendUtils.SendOpreate(8, xueliuMatchManager.Instance.m_ActionMask);
         }
@@ -154,8 +152,7 @@ public class Operate : MonoBehaviour
         {
             SendUtils.SendOpreate(64, xueliuManager.Instance.m_ActionMask);
         }
-
-        if (xueliuMatchManager.Instance != null)
+        else if (xueliuMatchManager.Instance != null)
         {
             SendUtils.SendOpreate(64, xueliuMatchManager.Instance.m_ActionMask);
         }

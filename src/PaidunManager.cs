@@ -154,9 +154,8 @@ public class PaidunManager : MonoBehaviour {
 			// 35.
 			sit = 55 + Point * 2;
 		}
-		if(Player == 3)
+		if(Player == 0)
 		{
-			// A Player value of 0 leaves sit at its last value, so the start slot is not reset.
 			sit = 1 + Point * 2;
 		}
 		if(Player == 1)

@@ -58,12 +58,12 @@ public class RoomManager : MonoBehaviour {
 	private Queue<CMD_GR_UserStatus> m_UserStatusQueue = new Queue<CMD_GR_UserStatus>();
 	private static readonly object m_locker_UserStatusQueue = new object();
 	/// <summary>
-	/// Status updates queued before a game scene exists are replayed one per frame, and only once
-	/// both scene managers are present.
+	/// Status updates queued before a game scene exists are replayed one per frame, once a table
+	/// manager is present.
 	/// </summary>
 	private void HandleUserStatusQueue(){
 		lock (m_locker_UserStatusQueue) {
-			if (m_UserStatusQueue != null && m_UserStatusQueue.Count > 0 && xueliuManager.Instance != null && xueliuMatchManager.Instance != null) {
+			if (m_UserStatusQueue != null && m_UserStatusQueue.Count > 0 && (xueliuManager.Instance != null || xueliuMatchManager.Instance != null)) {
 				CMD_GR_UserStatus userStatus = m_UserStatusQueue.Dequeue();
 				EventDispatcher.EventRoomUserStatus(userStatus);
 			}
@@ -544,6 +544,7 @@ public class RoomManager : MonoBehaviour {
 	/// </summary>
 	public bool CheckEnterCoin(long limitcoin) {
 		Limitcoin = limitcoin;
+		Global.EnterLimitScore = limitcoin;
 		if (DataManager.Instance.UserData.gameScore < limitcoin){ 
 			if(GameObject.Find("MatchCertPanel(Clone)")!=null){
 				NGUITools.Destroy(GameObject.Find("MatchCertPanel(Clone)"));

@@ -232,6 +232,7 @@ public class xueliuManager : MonoBehaviour
         EventDispatcher.addGameUserChatEventHandler(EventUserChat);
         EventGameDispatcher.addGameChangeTableEventHandler(EventOnGameChangeTable);
         EventDispatcher.addGameBankRuptcyEventHandler(EventOnBankRuptcy);
+        EventDispatcher.addUserScoreEventHandler(EventOnUserScore);
         EventDispatcher.addDownloadFinishEventHandler(EventDownLoadFinish);
 
         EventDispatcher.addSendGiftNotifyEventHandler(getGiftCallBackEvent);
@@ -1759,8 +1760,7 @@ public class xueliuManager : MonoBehaviour
             if (NotifyUserHu.wProvideUser == DataManager.Instance.GameData.meChairID)
             {
                 showOutCardPoint = ChatP0;
-                int Score = (int)NotifyUserHu.lHuScore[NotifyUserHu.wProvideUser];
-                CardGroupManager.Instance.myfangpaoScore += Score;
+                CardGroupManager.Instance.myfangpaoScore += (int)NotifyUserHu.lHuScore[NotifyUserHu.wProvideUser];
             }
             if (NotifyUserHu.wProvideUser == sPlayer)
             {
@@ -2332,10 +2332,10 @@ public class xueliuManager : MonoBehaviour
         AddOutCard(xPlayer, XOutCardCount, Xdata);
         AddOutCard(DataManager.Instance.GameData.meChairID, OutCardCount, Mydata);
         AddOutCard(sPlayer, sOutCardCount, sdata);
-        addUserHandCards(sPlayer, sweaveCount);
-        addUserHandCards(dPlayer, dweaveCount);
-        addUserHandCards(xPlayer, Xweavecount);
-        int sum = OutCardCount + sOutCardCount + dOutCardCount + Xweavecount;
+        addUserHandCards(1, sweaveCount);
+        addUserHandCards(2, dweaveCount);
+        addUserHandCards(3, Xweavecount);
+        int sum = OutCardCount + sOutCardCount + dOutCardCount + XOutCardCount;
         int bankerIndex = 0;
         if (StatusPlaying.wBankerUser == DataManager.Instance.GameData.meChairID)
         {
@@ -2554,10 +2554,6 @@ public class xueliuManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The dice animation stops after the full remaining phase time, not two seconds early as in
-    /// QueDingPaiDun.
-    /// </summary>
     private void ConnectAgainQueDingPaiDong(CMDXueLiu.CMD_S_StatusQueDingPaiDun StatusQueDingPaiDong)
     {
         Debug.Log("断线重连--确定牌蹲：" + StatusQueDingPaiDong.wBankerUser);
@@ -2572,7 +2568,7 @@ public class xueliuManager : MonoBehaviour
         CleraChatTip(2);
         CleraChatTip(3);
         int BankerDirection = 0;
-        
+        w_BankUser = StatusQueDingPaiDong.wBankerUser;
         int[,] chairMap = new int[,] { { 3, 2, 1 }, { 0, 3, 2 }, { 1, 0, 3 }, { 2, 1, 0 } };
         
         if (Point == 1 || Point == 3 || Point == 5)
@@ -2588,8 +2584,6 @@ public class xueliuManager : MonoBehaviour
             BankerDirection = chairMap[w_BankUser, 2];
         }
         PaidunManager.Instance.SetInfo(Point, BankerDirection);
-        // The banker comes from the status message only after the wall is placed.
-        w_BankUser = StatusQueDingPaiDong.wBankerUser;
         if (w_BankUser == DataManager.Instance.GameData.meChairID)
         {
             isBanker = true;
@@ -2614,7 +2608,7 @@ public class xueliuManager : MonoBehaviour
         {
             SaiZiAnima.Instance.point = Point;
         }
-        StartCoroutine(Utility.Wait(StatusQueDingPaiDong.cbQueDingPaiDunTime, StopSaizi)); //判断骰子 简单判断
+        StartCoroutine(Utility.Wait(StatusQueDingPaiDong.cbQueDingPaiDunTime - 2f, StopSaizi)); //判断骰子 简单判断
     }
     private void ConnectAgainXuanSanZhang(CMDXueLiu.CMD_S_StatusXuanSanZhang StatusXuanSanZhang)
     {

@@ -1,0 +1,52 @@
+// Stand-in for the Unity player: loads Scenes/Start.json (found in the current folder or above) and runs frames in
+// real time, about 30 a second. Lines on standard input stand in for touch and screen, run between frames:
+// click <path>, show [path], wait <seconds>, quit. The player exits at the end of input.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	static int Main()
+	{
+		string root = Directory.GetCurrentDirectory();
+		while (root != null && !File.Exists(Path.Combine(root, "Scenes", "Start.json"))) root = Path.GetDirectoryName(root);
+		if (root == null) {
+			Console.Error.WriteLine("No Scenes/Start.json in " + Directory.GetCurrentDirectory() + " or above.");
+			return 1;
+		}
+		EngineHost.Root = root;
+		BlockingCollection<string> input = new BlockingCollection<string>();
+		new Thread(() => {
+			string line;
+			while ((line = Console.ReadLine()) != null) input.Add(line);
+			input.CompleteAdding();
+		}) { IsBackground = true }.Start();
+
+		EngineHost.LoadScene("Start");
+		Stopwatch clock = Stopwatch.StartNew();
+		double last = 0, waitUntil = 0;
+		while (true) {
+			Thread.Sleep(33);
+			double now = clock.Elapsed.TotalSeconds;
+			EngineHost.Frame((float)(now - last));
+			last = now;
+			string command;
+			while (now >= waitUntil && input.TryTake(out command)) {
+				string[] words = command.Trim().Split(new[] { ' ' }, 2);
+				string arg = words.Length > 1 ? words[1].Trim() : "";
+				if (words[0] == "quit") return 0;
+				if (words[0] == "click") Console.WriteLine(EngineHost.Click(arg) ? "clicked " + arg : "not found: " + arg);
+				else if (words[0] == "show" && arg == "") Console.Write(EngineHost.Show());
+				else if (words[0] == "show") Console.Write(GameObject.Find(arg) != null ? EngineHost.Show(GameObject.Find(arg)) : "not found: " + arg + "\n");
+				else if (words[0] == "wait") waitUntil = now + double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+				else if (words[0] != "") Console.WriteLine("unknown command: " + command);
+				Console.Out.Flush();
+			}
+			if (input.IsCompleted && now >= waitUntil) return 0;
+		}
+	}
+}
