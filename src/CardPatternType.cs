@@ -1,0 +1,7 @@
+/// <summary>
+/// Tile face style chosen by the player.
+/// </summary>
+public enum CardPatternType {
+	Normal,
+	Salix
+}

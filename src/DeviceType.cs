@@ -1,0 +1,6 @@
+/// <summary>
+/// Device kind sent with the room logon.
+/// </summary>
+public enum DeviceType {
+	Android = 1
+}

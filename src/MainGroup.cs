@@ -1,0 +1,7 @@
+/// <summary>
+/// Lobby groups that UIManage.ShowMainGroup opens.
+/// </summary>
+public enum MainGroup {
+	TailorGroup,
+	MatchGroup
+}
