@@ -147,6 +147,7 @@ public class PaidunManager : MonoBehaviour {
 	//定义起始位置
 	public void SendAllCard()
 	{
+		count = 0;
 		if(Player == 2)
 		{
 			// Wall slots are numbered 1 to 108: 1 to 28 on wall 0, 29 to 54 on wall 1, 55 to 82 on
@@ -161,6 +162,10 @@ public class PaidunManager : MonoBehaviour {
 		if(Player == 1)
 		{
 			sit = 29 + Point * 2;
+		}
+		if(Player == 3)
+		{
+			sit = 83 + Point * 2;
 		}
 		// The opening deal takes 53 tiles off the walls.
 		for(int i = 0;i < 53;i ++)
