@@ -37,7 +37,7 @@ public static class Global {
 	/// Entry limit of the room the player is in.
 	/// </summary>
 	public static long EnterLimitScore;
-	public static bool changeTableEanble;
+	public static bool changeTableEanble = true;
 	public static int changeTableCount;
 	public static bool isGotoFreeRoom;
 	public static bool isExitRoom;

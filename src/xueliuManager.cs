@@ -2852,12 +2852,11 @@ public class xueliuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The leave request gets one second before switching servers. With no free-room server, the
-    /// player stays put with an alert.
+    /// One second later the player leaves the table for the free-room server. With no free-room
+    /// server, the player stays put with an alert.
     /// </summary>
     private IEnumerator GotoFreeRoom()
     {
-        SendleftGame();
         yield return new WaitForSeconds(1f);
         tagGameServer server = RoomManager.Instance.FreeRoomServer;
         if (server == null)
@@ -2866,6 +2865,7 @@ public class xueliuManager : MonoBehaviour
         }
         else
         {
+            SendleftGame();
             Global.isGotoFreeRoom = true;
             Global.loadSceneName = "Main";
             Application.LoadLevel("Loading");
