@@ -1067,7 +1067,7 @@ public class xueliuManager : MonoBehaviour
     }
     void setBankerInfo(CMDXueLiu.CMD_S_Banker bankerinfo)
     {
-
+        w_BankUser = bankerinfo.wBankerUser;
     }
     void QueDingPaiDun(CMDXueLiu.CMD_S_QueDingPaiDun PaiDun)
     {

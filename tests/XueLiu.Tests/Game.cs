@@ -120,13 +120,21 @@ public sealed class Game : IDisposable
 		}
 	}
 
+	static int nextPort = 20000 + Environment.ProcessId % 400 * 25;
+
+	/// <summary>A free port below the range the system hands out for outgoing connections.</summary>
 	static int FreePort()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
+		while (true) {
+			int port = nextPort++;
+			try {
+				TcpListener l = new TcpListener(IPAddress.Loopback, port);
+				l.Start();
+				l.Stop();
+				return port;
+			} catch (SocketException) {
+			}
+		}
 	}
 
 	static Dictionary<FieldInfo, object> firstValues;
