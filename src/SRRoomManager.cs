@@ -22,6 +22,13 @@ public class SRRoomManager : MonoBehaviour {
 	}
 
 	void Start() {
+		Join();
+	}
+
+	/// <summary>
+	/// Logs on to the tailor room, whose reply fills the table list.
+	/// </summary>
+	public void Join() {
 		List<tagGameServer> list = RoomManager.Instance.GetServers(GameServerType.Tailor, (int)GameType.XueLiu);
 		if (list.Count == 0) {
 			UIManage.Instance.ShowAlert("提示", "未开启该类别房间", true, "确定", null);

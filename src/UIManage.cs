@@ -105,7 +105,12 @@ public class UIManage : MonoBehaviour {
 		Transform tailor = root.FindChild("TailorGroup");
 		Transform match = root.FindChild("MatchGroup");
 		if (tailor != null) {
+			bool open = tailor.gameObject.activeSelf;
 			tailor.gameObject.SetActive(group == MainGroup.TailorGroup);
+			// Opened again (a refused seat closes the room socket): the tailor room is joined again.
+			if (open && group == MainGroup.TailorGroup && SRRoomManager.Instance != null) {
+				SRRoomManager.Instance.Join();
+			}
 		}
 		if (match != null) {
 			match.gameObject.SetActive(group == MainGroup.MatchGroup);

@@ -225,13 +225,13 @@ public class GameServer {
 			try {
 				return Run(w);
 			} catch (Exception) {
-				return "usage: sysmsg <type> <text> | bugle <userId> <text> | gift <fromId> <toId> <giftId> | score <userId> <delta> | bankrupt <userId> | quit";
+				return "usage: sysmsg <type> <text> | bugle <userId> <text> | chat <userId> <text> | gift <fromId> <toId> <giftId> | score <userId> <delta> | bankrupt <userId> | quit";
 			}
 		}
 	}
 
 	string Run(string[] w) {
-		if (Array.IndexOf(new[] { "sysmsg", "bugle", "gift", "score", "bankrupt" }, w[0]) < 0)
+		if (Array.IndexOf(new[] { "sysmsg", "bugle", "chat", "gift", "score", "bankrupt" }, w[0]) < 0)
 			return "unknown command " + w[0];
 		if (w[0] == "sysmsg") {
 			CMD_GR_Message m = new CMD_GR_Message();
@@ -251,6 +251,16 @@ public class GameServer {
 			foreach (Room r in Rooms)
 				r.Broadcast(CmdStruct.MDM_GF_FRAME, CmdStruct.SUB_GF_BUGLE, b.ToArray());
 			return "bugle sent";
+		}
+		if (w[0] == "chat") {
+			if (!u.Seated)
+				return u.Name + " is at no table";
+			CMD_GR_UserChat c = new CMD_GR_UserChat();
+			c.dwSendUserID = u.P.dwUserID;
+			c.szChatMessage = CmdStruct.GetBytes(string.Join(" ", w, 2, w.Length - 2));
+			foreach (User s in u.Room.Tables[u.P.wTableID].Seats)
+				s.Send(CmdStruct.MDM_GR_USER, CmdStruct.SUB_GR_USER_CHAT, c.ToArray());
+			return "chat sent";
 		}
 		if (w[0] == "gift") {
 			User to = Find(uint.Parse(w[2]));

@@ -9,6 +9,7 @@
 // Commands on standard input, for what only operators or other players cause:
 //   sysmsg <type> <text>           system message to every room user (type bit 4096 or 16384 closes the room)
 //   bugle <userId> <text>          a bugle message in that user's name to every room user
+//   chat <userId> <text>           that seated user's chat to its table ("[i]" is quick phrase i)
 //   gift <fromId> <toId> <giftId>  a gift (1001 rose, 1002 thumb, 1003 shoes, 1004 bomb) between two players at one table
 //   score <userId> <delta>         changes a user's score and tells its room
 //   bankrupt <userId>              bankruptcy notice to a user on its room connection
@@ -34,7 +35,7 @@ public static class Program {
 		Console.WriteLine("stand-in game server on 127.0.0.1: login " + config.loginPort + ", faces " + config.facePort);
 		foreach (RoomConfig r in config.rooms)
 			Console.WriteLine("  room " + r.serverId + " " + r.name + ": port " + r.port + ", type " + r.type + ", level " + r.level);
-		Console.WriteLine("commands: sysmsg <type> <text> | bugle <userId> <text> | gift <fromId> <toId> <giftId> | score <userId> <delta> | bankrupt <userId> | quit");
+		Console.WriteLine("commands: sysmsg <type> <text> | bugle <userId> <text> | chat <userId> <text> | gift <fromId> <toId> <giftId> | score <userId> <delta> | bankrupt <userId> | quit");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit") {
 			string said = server.Command(line);
