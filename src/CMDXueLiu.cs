@@ -349,10 +349,6 @@ public class CMDXueLiu {
 	public struct CMD_S_StatusFree {
 		public long lCellScore;
 
-		public void Init(byte[] data) {
-			lCellScore = CmdStruct.Reader(data).ReadInt64();
-		}
-
 		public byte[] ToArray() {
 			BinaryWriter w = CmdStruct.Writer();
 			w.Write(lCellScore);

@@ -30,12 +30,16 @@ public class Conn {
 						}
 					}
 				}
-			} catch (IOException) {
-			} catch (ObjectDisposedException) {
+			} catch (Exception) {
 			}
 			Close();
-			lock (sync)
-				onClose(this);
+			lock (sync) {
+				try {
+					onClose(this);
+				} catch (Exception e) {
+					Console.WriteLine("error on close: " + e.Message);
+				}
+			}
 		});
 		t.IsBackground = true;
 		t.Start();

@@ -50,7 +50,13 @@ public class GameServer {
 			while (running) {
 				lock (Sync)
 					foreach (Room r in Rooms)
-						foreach (Table t in r.Tables) t.Tick();
+						foreach (Table t in r.Tables) {
+							try {
+								t.Tick();
+							} catch (Exception e) {
+								Console.WriteLine("error in table tick: " + e.Message);
+							}
+						}
 				Thread.Sleep(20);
 			}
 		});
@@ -82,8 +88,7 @@ public class GameServer {
 					lock (Sync)
 						conns.Add(new Conn(c, Sync, onPacket, onClose));
 				}
-			} catch (SocketException) {
-			} catch (ObjectDisposedException) {
+			} catch (Exception) {
 			}
 		});
 	}
@@ -174,13 +179,17 @@ public class GameServer {
 			if (path.StartsWith("/face/") && path.EndsWith(".jpg") && uint.TryParse(path.Substring(6, path.Length - 10), out id))
 				lock (Sync)
 					u = Find(id);
-			if (u != null && u.P.wFaceID > 6) {
-				ctx.Response.ContentType = "image/png";
-				ctx.Response.OutputStream.Write(image, 0, image.Length);
-			} else {
-				ctx.Response.StatusCode = 404;
+			// The client may be gone, or the server stopped, before the answer is written.
+			try {
+				if (u != null && u.P.wFaceID > 6) {
+					ctx.Response.ContentType = "image/png";
+					ctx.Response.OutputStream.Write(image, 0, image.Length);
+				} else {
+					ctx.Response.StatusCode = 404;
+				}
+				ctx.Response.Close();
+			} catch (Exception) {
 			}
-			ctx.Response.Close();
 		}
 	}
 

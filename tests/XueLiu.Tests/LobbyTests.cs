@@ -236,7 +236,7 @@ public class LobbyTests
 			Assert.NotNull(xueliuManager.Instance);
 			RoomManager.Instance.FreeRoomServer = DataManager.Instance.listGameServer[3001].Find(s => s.wServerID == 1);
 			xueliuManager.Instance.IGotoFreeRoom();
-			Assert.True(game.RunUntil(() => game.Server.Find(1001).Room.Config.serverId == 1 && xueliuManager.Instance != null && Game.Find("UI Root/GameUI/Player1") != null));
+			Assert.True(game.RunUntil(() => game.Server.Find(1001).Room != null && game.Server.Find(1001).Room.Config.serverId == 1 && xueliuManager.Instance != null && Game.Find("UI Root/GameUI/Player1") != null));
 			Assert.Equal(0, EngineHost.Errors);
 		}
 	}
