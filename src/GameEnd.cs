@@ -257,7 +257,7 @@ public class GameEnd : MonoBehaviour
     /// </summary>
     void ExitEvent(GameObject btn)
     {
-        if (xueliuManager.Instance != null)
+        if (xueliuManager.Instance != null && xueliuMatchManager.Instance == null)
         {
             if (SocketManage.Instance.GetConnected())
             {
@@ -298,7 +298,7 @@ public class GameEnd : MonoBehaviour
     {
         SendUtils.SendUserReady();
         CardGroupManager.Instance.ClearData();
-        if (xueliuManager.Instance != null)
+        if (xueliuManager.Instance != null && xueliuMatchManager.Instance == null)
         {
             xueliuManager.Instance.ClearData();
             xueliuManager.Instance.CurrentPlayerBanker.SetActive(false);

@@ -180,6 +180,7 @@ public class RoomManager : MonoBehaviour {
 			if (userStatus.cbUserStatus == 2 || userStatus.cbUserStatus == 3 || userStatus.cbUserStatus == 5)
 			{
 				if (userStatus.dwUserID == DataManager.Instance.UserData.userID && serverType == 16) {
+					XueLiuGlobal.XueLiuServerType = serverType;
 					Debug.Log ("计时赛准备完成");
 					//比赛准备完成
 					

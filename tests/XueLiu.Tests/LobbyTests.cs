@@ -215,6 +215,24 @@ public class LobbyTests
 			GamePlayer p = game.Server.Find(1001).P;
 			Assert.True(game.RunUntil(() => RoomManager.Instance.TotleRound == 1));
 			Assert.Equal(p.lWinCount, RoomManager.Instance.WinRound);
+			// Play-again at a match table changes table.
+			xueliuMatchManager first = xueliuMatchManager.Instance;
+			Game.Click("GameEnd(Clone)/btn_ReStart");
+			Assert.True(game.RunUntil(() => xueliuMatchManager.Instance != null && xueliuMatchManager.Instance != first && Game.Find("UI Root/GameUI/Player1") != null), "play-again did not change table");
+			Game.Click("UI Root/GameUI/Title/btn_Exit");
+			Game.Click("UI Root/MessageBox(Clone)/OK");
+			Assert.True(game.RunUntil(() => Game.Find("UI Root/Rooms/Match") != null));
+			// A timed match after a fixed-time one drops play-again; its exit leaves at once.
+			game.Run(0.2);
+			Game.Click("UI Root/Rooms/Match");
+			game.Run(0.2);
+			Game.Click("UI Root/MatchGroup/MatchT");
+			Assert.True(game.RunUntil(() => xueliuMatchManager.Instance != null && Game.Find("UI Root/GameUI/Player1") != null));
+			UIManage.Instance.ShowPanel("Prefabs/XueLiu/Common/GameEnd");
+			game.Run(0.2);
+			Assert.Null(Game.Find("GameEnd(Clone)/btn_ReStart"));
+			Game.Click("GameEnd(Clone)/btn_Exit");
+			Assert.False(SocketManage.Instance.GetConnected());
 			Assert.Equal(0, EngineHost.Errors);
 		}
 	}

@@ -80,7 +80,7 @@ public class RoomRuleTests
 				EventDispatcher.EventRoomUserStatus(status);
 				Assert.True(c.Item3 == Global.loadSceneName, "type " + c.Item1 + " status " + c.Item2 + ": " + Global.loadSceneName);
 			}
-			Assert.Equal(4, XueLiuGlobal.XueLiuServerType);
+			Assert.Equal(16, XueLiuGlobal.XueLiuServerType);
 			Assert.Equal(3, DataManager.Instance.GameData.meTableID);
 			Assert.Equal(2, DataManager.Instance.GameData.meChairID);
 		}
