@@ -243,6 +243,9 @@ public class xueliuManager : MonoBehaviour
         if (mGameStatus == 0)
         {
             SendUtils.SendSitSuccess();
+            // Seated at the (new) table: a table change in flight is over.
+            Global.changeTableEanble = true;
+            Global.isChangeTable = false;
         }
         // The seat chairs must be known before CheckTablePlayer matches players to them.
         xPlayer = chairMap[DataManager.Instance.GameData.meChairID, 0];
@@ -1784,8 +1787,8 @@ public class xueliuManager : MonoBehaviour
     {
         SetGameStatus(GameConstants.GAME_SCENE_FREE);
         GameEndSound();
-        // The table-change limit and lock reset only here, so consecutive changes are counted
-        // between finished rounds.
+        // The table-change limit resets only here, so consecutive changes are counted between
+        // finished rounds.
         Global.changeTableCount = 0;
         Global.changeTableEanble = true;
         GameObject.Find("Player0/Coin/Coin").GetComponent<UILabel>().text = CurrentPlayer.lScore.ToString();

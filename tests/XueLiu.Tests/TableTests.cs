@@ -247,6 +247,9 @@ public class TableTests
 			xueliuManager first = Tab.M;
 			Tab.Press(g, UI + "btn_ExchangeTableOnTable");
 			Tab.Until(g, () => Tab.M != first && DataManager.Instance.GameData.meTableID == 1 && Tab.Go("Player1") != null, "stood up and seated at table 1");
+			xueliuManager second = Tab.M;
+			Tab.Press(g, UI + "btn_ExchangeTableOnTable");
+			Tab.Until(g, () => Tab.M != second && Tab.Go("Player1") != null, "a second change");
 			Game.Click(UI + "btn_Start");
 			Tab.Until(g, () => Tab.M.mGameStatus != GameConstants.GAME_SCENE_FREE, "the round");
 			Tab.Press(g, UI + "Title/btn_ExchangeTable");
