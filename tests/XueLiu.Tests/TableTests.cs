@@ -287,7 +287,8 @@ public class TableTests
 	[Fact]
 	public void T12_ChatBubblesAndSoundsAtTheSendersSeat()
 	{
-		using (Game g = Tab.New(35)) {
+		// The bots' ready tips would replace a bubble in their seat: they stay unready here.
+		using (Game g = Tab.New(35, c => c.botSeconds = 1000)) {
 			g.EnterTable();
 			Tab.Press(g, UI + "btn_Chat");
 			string log = Tab.Log(() => {
@@ -342,6 +343,8 @@ public class TableTests
 	{
 		using (Game g = Tab.New(35)) {
 			g.EnterTable();
+			// Ready first, so the 20 s ready clock cannot leave the table while the face downloads.
+			Game.Click(UI + "btn_Start");
 			Game.Click(UI + "btn_Coin");
 			Assert.NotNull(Tab.Go("Player0/VIP"));
 			Tab.Until(g, () => Tab.Go("Player0/HeadImage").GetComponent<UITexture>().mainTexture is Texture2D, "face 7, downloaded");
