@@ -228,9 +228,12 @@ public class LobbyTests
 			game.Run(0.2);
 			Game.Click("UI Root/MatchGroup/MatchT");
 			Assert.True(game.RunUntil(() => xueliuMatchManager.Instance != null && Game.Find("UI Root/GameUI/Player1") != null));
-			UIManage.Instance.ShowPanel("Prefabs/XueLiu/Common/GameEnd");
+			// The panel the table shows at game end (xueliuManager.GameEndEvent).
+			GameObject end = UIManage.Instance.ShowPanel("Prefabs/XueLiu/Common/GameEnd");
 			game.Run(0.2);
 			Assert.Null(Game.Find("GameEnd(Clone)/btn_ReStart"));
+			Assert.Null(Game.Find("GameEnd(Clone)/btn_ExchangeTable"));
+			Assert.Equal(end.transform.FindChild("btn_ExchangeTable").localPosition, Game.Find("GameEnd(Clone)/btn_Exit").transform.localPosition);
 			Game.Click("GameEnd(Clone)/btn_Exit");
 			Assert.False(SocketManage.Instance.GetConnected());
 			Assert.Equal(0, EngineHost.Errors);

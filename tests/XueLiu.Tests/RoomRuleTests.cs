@@ -87,23 +87,6 @@ public class RoomRuleTests
 	}
 
 	[Fact]
-	public void TimedMatchSeatsAtLogonAndItsResultPanelDropsPlayAgain()
-	{
-		using (Game game = new Game()) {
-			Game.Click("UI Root/Rooms/Match");
-			game.Run(0.2);
-			Game.Click("UI Root/MatchGroup/MatchT");
-			Assert.True(game.RunUntil(() => xueliuMatchManager.Instance != null && Game.Find("UI Root/GameUI/Player1") != null));
-			// The panel the table shows at game end (xueliuManager.GameEndEvent).
-			GameObject end = UIManage.Instance.ShowPanel("Prefabs/XueLiu/Common/GameEnd");
-			game.Run(0.2);
-			Assert.Null(Game.Find("GameEnd(Clone)/btn_ReStart"));
-			Assert.Null(Game.Find("GameEnd(Clone)/btn_ExchangeTable"));
-			Assert.Equal(end.transform.FindChild("btn_ExchangeTable").localPosition, Game.Find("GameEnd(Clone)/btn_Exit").transform.localPosition);
-		}
-	}
-
-	[Fact]
 	public void OpenTailorTableSitsWithoutPasswordAtThatTableAndChair()
 	{
 		using (Game game = new Game()) {
