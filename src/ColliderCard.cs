@@ -125,10 +125,10 @@ public class ColliderCard : UIDragDropItem {
 
     protected override void OnDragDropStart()
     {
-        base.OnDragDropStart();
-        // Remembers the starting parent, so the end event can report where the card came from and
-        // where it went.
+        // Remembers the starting parent before the base start may move the card under a drag
+        // root, so the end event can report where the card came from and where it went.
         this.goOrign = this.transform.parent.gameObject;
+        base.OnDragDropStart();
     }
 
 	protected override void OnDragDropRelease (GameObject surface)
