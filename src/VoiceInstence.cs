@@ -40,13 +40,14 @@ public class VoiceInstence : MonoBehaviour
                         UIEventListener.Get (gameObject).onClick = CallBack;
                 }
 
-				// Only the marker is set here; IsReceive keeps its default true.
+				// A saved nonzero setting shows the marker and stops receiving.
 				if(VoiceConral == 0)
 				{
 					ContralSprite.SetActive (false);
 				}else
 				{
 					ContralSprite.SetActive (true);
+					IsReceive = false;
 				}
         }
 		

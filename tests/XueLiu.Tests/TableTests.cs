@@ -367,6 +367,16 @@ public class TableTests
 			Tab.Press(g, "UI Root/VoicePanel(Clone)/On");
 			Assert.Null(Tab.Go("btn_Voice/ContralSprite"));
 			Assert.Null(Game.Find("UI Root/VoicePanel(Clone)"));
+			// Saved off, the next table starts with the marker and receives nothing.
+			Tab.Press(g, UI + "btn_Voice");
+			Tab.Press(g, "UI Root/VoicePanel(Clone)/Off");
+			Game.Click(UI + "Title/btn_Exit");
+			Game.Click("UI Root/MessageBox(Clone)/OK");
+			Tab.Until(g, () => Game.Find("UI Root/Rooms/XueLiu") != null, "the lobby");
+			g.Run(0.2);
+			g.EnterTable();
+			Assert.NotNull(Tab.Go("btn_Voice/ContralSprite"));
+			Assert.False(VoiceInstence.Instance.IsReceive);
 		}
 	}
 
