@@ -2438,8 +2438,8 @@ public class xueliuManager : MonoBehaviour
     private void UserStatus(int cardMask, int carddata)
     {
 
-        // The layout order here puts peng+hu before bit 32+hu, unlike SendCards. With no flag set,
-        // my discard timer starts at 10 seconds.
+        // The layout order here puts peng+hu before bit 32+hu, unlike SendCards. With no flag set
+        // and my turn, my discard timer starts at 10 seconds.
         if ((cardMask & 32) != 0 && (cardMask & GameConstants.WIK_CHI_HU) != 0 && (cardMask & GameConstants.WIK_PENG) != 0)
         {
             GameObject prefab = (GameObject)Resources.Load("Prefabs/XueLiu/Common/OperateNotifyCards");
@@ -2482,7 +2482,7 @@ public class xueliuManager : MonoBehaviour
             prefab = NGUITools.AddChild(GameObject.Find("UI Root"), prefab);
             prefab.GetComponent<Operate>().SetInfo(4);
         }
-        else
+        else if (w_CurrentUser == DataManager.Instance.GameData.meChairID)
         {
             SetPlayerTimer(0, 10, AutoDaPai); // 出牌时钟
             string value = "选择你要出的牌";

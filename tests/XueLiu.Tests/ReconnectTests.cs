@@ -105,7 +105,8 @@ public class ReconnectTests
 
 	/// <summary>
 	/// Mends: the play path counts the right seat's discards (not its melds) off the wall, and gives the
-	/// hidden hands to the left, top and right points (1, 2, 3), not to the chair numbers.
+	/// hidden hands to the left, top and right points (1, 2, 3), not to the chair numbers; back before the
+	/// banker's first discard, I get no discard clock of my own.
 	/// </summary>
 	[Fact]
 	public void T15_ReconnectInPlay()
@@ -126,6 +127,16 @@ public class ReconnectTests
 			Assert.NotNull(Tab.Go("Player3/Banker"));
 			Assert.Equal("10", Game.Text(UI + "startClock/Label"));
 			Assert.Equal(0, EngineHost.Errors);
+		}
+		using (Game g = Tab.New(35, c => c.directionSeconds = 100)) {
+			g.EnterTable();
+			Game.Click(UI + "btn_Start");
+			Tab.Until(g, () => Tab.M.mGameStatus == GameConstants.GS_MJ_HUANJIA, "the direction dice");
+			g.Config.botSeconds = 1000;
+			Tab.Until(g, () => Tab.M.mGameStatus == GameConstants.GS_MJ_PLAY, "play");
+			Reconnect(g);
+			Tab.Until(g, () => Tab.M.mGameStatus == GameConstants.GS_MJ_PLAY && Tab.Hand().Count == 13, "my hand again");
+			Assert.DoesNotContain("出牌之前的牌值", Tab.Log(() => g.Run(11)));
 		}
 	}
 
