@@ -2105,9 +2105,8 @@ public class xueliuManager : MonoBehaviour
             GameObject parentTo = null;
             Transform sendUserFaceTF = null;
 
-            // Chair 255 means the user is not seated. The flight then starts without a parent or
-            // start point.
-            if (sendUser.wChairID != 255)
+            // Chair 255 means the user is not seated. Unless both ends have a seat here, no prop flies.
+            if (sendUser != null && sendUser.wChairID != 255)
             {
                 if (sendUser.wChairID == sPlayer)
                 {
@@ -2133,7 +2132,7 @@ public class xueliuManager : MonoBehaviour
             }
 
             // A gift to me flies to my coin display rather than to my head image.
-            if (recvUser.wChairID != 255)
+            if (recvUser != null && recvUser.wChairID != 255)
             {
                 if (recvUser.wChairID == sPlayer)
                 {
@@ -2153,6 +2152,10 @@ public class xueliuManager : MonoBehaviour
                 }
             }
 
+            if (parent == null || parentTo == null)
+            {
+                return;
+            }
             // The prop is created under the sender's seat, starts at the sender's face and flies
             // to Global.TargetPosition.
             Global.TargetPosition = parentTo.transform.position;

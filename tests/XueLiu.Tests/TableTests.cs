@@ -317,6 +317,11 @@ public class TableTests
 			Assert.Equal("prop_rose", Tab.Go("Player0/PropItem(Clone)").GetComponent<UISprite>().spriteName);
 			Assert.Equal(-1, Global.RoseCount);
 			Tab.Until(g, () => Tab.Go("Player0/PropItem(Clone)") == null, "the rose lands");
+			// A gift to a user not seated here flies nothing and breaks nothing.
+			CMD_GF_GiftNotify away = new CMD_GF_GiftNotify { bSuccess = 1, dwSendUserID = Tab.M.xGamePlayer.dwUserID, dwRcvUserID = 1002, wGiftID = 1001 };
+			lock (g.Server.Sync) g.Server.Find(1001).Send(CmdStruct.MDM_GF_FRAME, CmdStruct.SUB_GF_GIFT_NOTIFY, away.ToArray());
+			g.Run(0.5);
+			Assert.Equal(0, EngineHost.Errors);
 			g.Server.Command("gift 1001 1002 1002");
 			Tab.Until(g, () => Game.Find("UI Root/Alert(Clone)") != null, "the failed gift");
 			Assert.Equal("对不起道具赠送失败！", Game.Text("UI Root/Alert(Clone)/Message"));
