@@ -404,7 +404,7 @@ public class CardGroupManager : MonoBehaviour
                     GameObject cardtemp = Resources.Load("Prefabs/XueLiu/Cards/OutCard/TopOutCard") as GameObject;
                     cardtemp = NGUITools.AddChild(xueliuManager.Instance.TopHandCardPoint, cardtemp);
                     cardtemp.GetComponent<CardManager>().SetInfo(i * XueLiuGlobal.P2_Del_Out_W+40, 0, false,
-                                                                 xueliuManager.Instance.LeftHandCardPoint.transform.childCount,
+                                                                 xueliuManager.Instance.TopHandCardPoint.transform.childCount,
                                                                  cbCardDataArray[i]);
                 }
             }
@@ -415,7 +415,7 @@ public class CardGroupManager : MonoBehaviour
                     var cardtemp = Resources.Load("Prefabs/XueLiu/Cards/OutCard/RightOutCard") as GameObject;
                     cardtemp = NGUITools.AddChild(xueliuManager.Instance.RightHandCardPoint, cardtemp);
                     cardtemp.GetComponent<CardManager>().SetInfo(0, -40 - i * XueLiuGlobal.P13_Del_Out_H, false,
-                                                                 xueliuManager.Instance.LeftHandCardPoint.transform.childCount,
+                                                                 xueliuManager.Instance.RightHandCardPoint.transform.childCount,
                                                                  cbCardDataArray[i]);
                 }
             }
@@ -442,7 +442,7 @@ public class CardGroupManager : MonoBehaviour
                         var cardtemp = Resources.Load("Prefabs/XueLiu/Cards/OutCard/TopOutCard") as GameObject;
                         cardtemp = NGUITools.AddChild(xueliuMatchManager.Instance.TopHandCardPoint, cardtemp);
                         cardtemp.GetComponent<CardManager>().SetInfo(i * XueLiuGlobal.P2_Del_Out_W+40, 0, false,
-                                                                     xueliuMatchManager.Instance.LeftHandCardPoint.transform.childCount,
+                                                                     xueliuMatchManager.Instance.TopHandCardPoint.transform.childCount,
                                                                      cbCardDataArray[i]);
                     }
                 }
@@ -453,7 +453,7 @@ public class CardGroupManager : MonoBehaviour
                         var cardtemp = Resources.Load("Prefabs/XueLiu/Cards/OutCard/RightOutCard") as GameObject;
                         cardtemp = NGUITools.AddChild(xueliuMatchManager.Instance.RightHandCardPoint, cardtemp);
                         cardtemp.GetComponent<CardManager>().SetInfo(0, -40 - i * XueLiuGlobal.P13_Del_Out_H, false,
-                                                                     xueliuMatchManager.Instance.LeftHandCardPoint.transform.childCount,
+                                                                     xueliuMatchManager.Instance.RightHandCardPoint.transform.childCount,
                                                                      cbCardDataArray[i]);
                     }
                 }

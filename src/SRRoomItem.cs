@@ -79,9 +79,8 @@ public class SRRoomItem : MonoBehaviour {
 		}
 		tableData = tdata;	
 		TableID.GetComponent<UILabel>().text = (tableData.Number + 1).ToString() ;
-		// The capacity shown is always 4, even for kind 10 tables that SelfCallback lets fill to
-		// 8.
-		People.GetComponent<UILabel>().text =  tableData.PeopleCount.ToString() + "/4";
+		// Kind 10 tables hold 8 players, all others 4, as in SelfCallback.
+		People.GetComponent<UILabel>().text =  tableData.PeopleCount.ToString() + "/" + (tableData.GameKindID != 10 ? 4 : 8);
 		if(tdata.TableLock == 1){
 			LockLogo.GetComponent<UISprite>().spriteName = "room_lock_logo";
 		}else{

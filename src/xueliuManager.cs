@@ -835,6 +835,7 @@ public class xueliuManager : MonoBehaviour
             }
             GameObject.Find("Player3/UserID").GetComponent<UILabel>().text = Utility.GetPlatfromEncodingString(xGamePlayer.szName);
             GameObject.Find("Player3/Coin/Coin").GetComponent<UILabel>().text = xGamePlayer.lScore.ToString();
+            RightVIP.gameObject.SetActive(false);
             if(xGamePlayer.cbMemberOrder != 0)
             {
                 RightVIP.gameObject.SetActive(true);
@@ -868,6 +869,7 @@ public class xueliuManager : MonoBehaviour
             }
             GameObject.Find("Player2/UserID").GetComponent<UILabel>().text = Utility.GetPlatfromEncodingString(dGamePlayer.szName);
             GameObject.Find("Player2/Coin/Coin").GetComponent<UILabel>().text = dGamePlayer.lScore.ToString();
+            TopVIP.gameObject.SetActive(false);
             if (dGamePlayer.cbMemberOrder != 0)
             {
                 TopVIP.gameObject.SetActive(true);
@@ -900,6 +902,7 @@ public class xueliuManager : MonoBehaviour
             }
             GameObject.Find("Player1/UserID").GetComponent<UILabel>().text = Utility.GetPlatfromEncodingString(sGamePlayer.szName);
             GameObject.Find("Player1/Coin/Coin").GetComponent<UILabel>().text = sGamePlayer.lScore.ToString();
+            LeftVIP.gameObject.SetActive(false);
             if (sGamePlayer.cbMemberOrder != 0)
             {
                 LeftVIP.gameObject.SetActive(true);
@@ -2935,6 +2938,7 @@ public class xueliuManager : MonoBehaviour
         if (IsTimeOut)
         {
             Reback();
+            return;
         }
         if (SocketManage.Instance.GetConnected())
         {
