@@ -2108,7 +2108,8 @@ public class xueliuManager : MonoBehaviour
             GameObject parentTo = null;
             Transform sendUserFaceTF = null;
 
-            // Chair 255 means the user is not seated. Unless both ends have a seat here, no prop flies.
+            // Chair 255 means the user is not seated. Unless both ends have a seat here, no prop
+            // flies.
             if (sendUser != null && sendUser.wChairID != 255)
             {
                 if (sendUser.wChairID == sPlayer)
